@@ -5,7 +5,6 @@ using Android.Graphics;
 using Android.Media;
 using Android.Runtime;
 using Android.Views;
-using FFImageLoading.Helpers.Exif;
 
 namespace Mobile.Droid.Helpers
 {

@@ -3,6 +3,8 @@ using Android.Gms.Maps;
 using Android.Gms.Maps.Model;
 using Xamarin.Forms.Maps;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(Map), typeof(Mobile.Droid.Renderers.CustomMapRenderer))]
+
 namespace Mobile.Droid.Renderers
 {
     public class CustomMapRenderer : Xamarin.Forms.Maps.Android.MapRenderer

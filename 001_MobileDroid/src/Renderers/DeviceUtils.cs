@@ -6,6 +6,8 @@ using FFImageLoading;
 using Mobile.Interfaces;
 using Plugin.CurrentActivity;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Mobile.Droid.Renderers.DeviceUtils))]
+
 namespace Mobile.Droid.Renderers
 {
     public class DeviceUtils : IDeviceUtils

@@ -8,6 +8,8 @@ using Android.Views;
 using Android.Widget;
 using Android.Content.Res;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Mobile.Droid.Renderers.EntryPopupLoader))]
+
 namespace Mobile.Droid.Renderers
 {
     public class EntryPopupLoader : IEntryPopupLoader

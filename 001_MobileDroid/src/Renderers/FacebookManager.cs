@@ -1,6 +1,8 @@
 using Mobile.Interfaces;
 using Xamarin.Facebook.Login;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Mobile.Droid.Renderers.FacebookManager))]
+
 namespace Mobile.Droid.Renderers
 {
     public class FacebookManager: IFacebookManager

@@ -11,6 +11,8 @@ using Mobile.Interfaces;
 using Mobile.Models;
 using Plugin.CurrentActivity;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Mobile.Droid.Renderers.GoogleManager))]
+
 namespace Mobile.Droid.Renderers
 {
     public class GoogleManager : Java.Lang.Object, IGoogleManager, GoogleApiClient.IConnectionCallbacks, GoogleApiClient.IOnConnectionFailedListener
@@ -58,7 +60,8 @@ namespace Mobile.Droid.Renderers
         }
 
         /// <summary>
-        /// Invokes the stored callback only when sign-in succeeded.
+        /// Invokes the stored callback with the account on success; a cancelled or failed sign-in
+        /// is reported with no token or email.
         /// </summary>
         public void OnAuthCompleted(GoogleSignInResult result)
         {
@@ -71,6 +74,15 @@ namespace Mobile.Droid.Renderers
                     Token = account.ServerAuthCode,
                     Email = account.Email,
                     IsSuccess = true
+                });
+            }
+            else
+            {
+                _loginCompleted?.Invoke(new GoogleLoginModel()
+                {
+                    Token = null,
+                    Email = null,
+                    IsSuccess = false
                 });
             }
         }

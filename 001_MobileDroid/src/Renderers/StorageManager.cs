@@ -18,6 +18,8 @@ using Plugin.CurrentActivity;
 using Environment = Android.OS.Environment;
 using Uri = Android.Net.Uri;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Mobile.Droid.Renderers.StorageManager))]
+
 namespace Mobile.Droid.Renderers {
     /// <summary>
     /// Android storage service for captured photos, full-size copies and overlay frames, all kept
@@ -105,9 +107,7 @@ namespace Mobile.Droid.Renderers {
                 }
 
                 using (var stream = new MemoryStream()) {
-                    // Quality 0 is the lowest JPEG quality, so the framed full-size image is much
-                    // smaller and lossier than the input.
-                    await bm.CompressAsync(Bitmap.CompressFormat.Jpeg, 0, stream);
+                    await bm.CompressAsync(Bitmap.CompressFormat.Jpeg, 100, stream);
                     bytes = stream.ToArray();
                 }
             }

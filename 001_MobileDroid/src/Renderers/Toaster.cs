@@ -5,6 +5,8 @@ using Android.Widget;
 using Plugin.CurrentActivity;
 using Xamarin.Forms;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Mobile.Droid.Renderers.Toaster))]
+
 namespace Mobile.Droid.Renderers {
     /// <summary>
     /// Shows a long toast on the UI thread from any calling thread.

@@ -2,6 +2,8 @@ using Mobile.Interfaces;
 
 using Plugin.CurrentActivity;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Mobile.Droid.Renderers.ToolbarUtil))]
+
 namespace Mobile.Droid.Renderers {
     /// <summary>
     /// Sets the title only when the current activity is MainActivity.

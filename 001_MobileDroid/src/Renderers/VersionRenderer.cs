@@ -2,6 +2,8 @@ using Android.App;
 using Android.Content.PM;
 using Mobile.Interfaces;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Mobile.Droid.Renderers.VersionRenderer))]
+
 namespace Mobile.Droid.Renderers {
     /// <summary>
     /// Values are cached in static fields, so the package manager is queried at most once per

@@ -3,6 +3,8 @@ using Android.OS;
 using Mobile.Interfaces;
 using Mobile.Shared;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Mobile.Droid.Renderers.WakeLockUtil))]
+
 namespace Mobile.Droid.Renderers
 {
     public class WakeLockUtil : IWakeLockUtil

@@ -9,6 +9,8 @@ using System.Net.NetworkInformation;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(InternalCrossVideoPlayerView), typeof(CrossVideoPlayer.FormsPlugin.Droid.CrossVideoPlayerViewRenderer))]
+
 namespace CrossVideoPlayer.FormsPlugin.Droid
 {
     public class CrossVideoPlayerViewRenderer : ViewRenderer<InternalCrossVideoPlayerView, Android.Views.View>, LivePreview.ILivePreviewInterface
@@ -37,6 +39,20 @@ namespace CrossVideoPlayer.FormsPlugin.Droid
                     return 3;
                 default:
                     return 0;
+            }
+        }
+
+        protected override void OnElementChanged(ElementChangedEventArgs<InternalCrossVideoPlayerView> e)
+        {
+            base.OnElementChanged(e);
+
+            // The preview is made once, when the element is first set.
+            if (Control == null && e.NewElement != null)
+            {
+                var crossVideoPlayerView = (CrossVideoPlayerView)Element.Parent;
+                _livePreview = new LivePreview(Context, this);
+                SetNativeControl(_livePreview);
+                _livePreview.StartStream(crossVideoPlayerView.VideoSource, GetLivePreviewRotation(crossVideoPlayerView));
             }
         }
 
