@@ -26,7 +26,8 @@ static class App
 {
     static App()
     {
-        System.Environment.SetEnvironmentVariable("EXTERNAL_STORAGE", Directory.CreateTempSubdirectory().FullName);
+        // "rot_" in the storage path must not mark the landscape frame folders as portrait.
+        System.Environment.SetEnvironmentVariable("EXTERNAL_STORAGE", Directory.CreateTempSubdirectory("rot_").FullName);
     }
 
     /// <summary>
@@ -47,9 +48,9 @@ static class App
     public static byte[] Encode(SKBitmap bitmap, SKEncodedImageFormat format) => bitmap.Encode(format, 100).ToArray();
 
     /// <summary>
-    /// A 64x64 JPEG of black and white stripes, 4 pixels wide.
+    /// A 64x64 JPEG of a black and white checkerboard of single pixels, which a lossy save blurs.
     /// </summary>
-    public static readonly byte[] Photo = Encode(Draw((x, y) => x / 4 % 2 == 0 ? SKColors.Black : SKColors.White), SKEncodedImageFormat.Jpeg);
+    public static readonly byte[] Photo = Encode(Draw((x, y) => (x + y) % 2 == 0 ? SKColors.Black : SKColors.White), SKEncodedImageFormat.Jpeg);
 
     /// <summary>
     /// A 2x2 PNG frame: red at the top left, transparent elsewhere.
@@ -112,7 +113,7 @@ public class AppTests
         }
     }
 
-    static bool Near(SKColor a, SKColor b) => Math.Abs(a.Red - b.Red) + Math.Abs(a.Green - b.Green) + Math.Abs(a.Blue - b.Blue) < 40;
+    static bool Near(SKColor a, SKColor b) => Math.Abs(a.Red - b.Red) + Math.Abs(a.Green - b.Green) + Math.Abs(a.Blue - b.Blue) < 24;
 
     [Fact]
     public async Task KeepsFramesPerColumnAndOrientation()
