@@ -70,7 +70,6 @@ namespace Android.Graphics {
 
         public void DrawBitmap(Bitmap bitmap, float left, float top, Paint paint) {
             _canvas.DrawBitmap(bitmap.SkBitmap, left, top);
-            _canvas.Flush();
         }
 
         protected override void Dispose(bool disposing) {
