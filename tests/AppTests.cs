@@ -155,10 +155,15 @@ public class AppTests
         Assert.Equal(typeof(FeedbackActivity), Context.StartedIntents.Last().Component);
 
         Assert.True(device.PlayWavFile());
-        Assert.EndsWith("/raw/messaging_smsreceived_tone.wav", MediaPlayer.Playing.DataSource);
+        var first = MediaPlayer.Playing;
+        Assert.EndsWith("/raw/messaging_smsreceived_tone.wav", first.DataSource);
+        Assert.True(device.PlayWavFile());
+        Assert.True(first.Released);
+        Assert.False(MediaPlayer.Playing.Released);
 
-        device.OpenGallery("unused");
-        Assert.Equal((Intent.ActionView, "image/*"), (Context.StartedIntents.Last().Action, Context.StartedIntents.Last().Type));
+        device.OpenGallery("/sdcard/photo.jpg");
+        var gallery = Context.StartedIntents.Last();
+        Assert.Equal((Intent.ActionView, "image/*", "/sdcard/photo.jpg"), (gallery.Action, gallery.Type, gallery.Data.Path));
 
         ImageService.Instance.MemoryCache["photo"] = null;
         device.CleanMemoryCaches();

@@ -90,6 +90,11 @@ namespace Android.Content {
             return this;
         }
 
+        public Intent SetDataAndType(Android.Net.Uri data, string type) {
+            Type = type;
+            return SetData(data);
+        }
+
         public Intent PutExtra(string name, string value) {
             _extras[name] = value;
             return this;

@@ -18,8 +18,17 @@ namespace Android.Media {
 
         public static MediaPlayer Create(Context context, int resid) => new MediaPlayer { DataSource = Resources.GetFile(resid) };
 
+        public bool Released { get; private set; }
+
         public void Start() {
             Playing = this;
+        }
+
+        public void Release() {
+            Released = true;
+            if (Playing == this) {
+                Playing = null;
+            }
         }
     }
 

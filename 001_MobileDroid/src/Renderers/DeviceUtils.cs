@@ -35,6 +35,7 @@ namespace Mobile.Droid.Renderers
 
         public bool PlayWavFile()
         {
+            _mediaPlayer?.Release();
             _mediaPlayer = MediaPlayer.Create(CrossCurrentActivity.Current.Activity ?? Application.Context, Resource.Raw.messaging_smsreceived_tone);
             _mediaPlayer.Start();
             return true;
@@ -46,7 +47,7 @@ namespace Mobile.Droid.Renderers
 
             var intent = new Intent();
             intent.SetAction(Intent.ActionView);
-            intent.SetType("image/*");
+            intent.SetDataAndType(Android.Net.Uri.FromFile(new Java.IO.File(path)), "image/*");
 
             context.StartActivity(intent);
         }

@@ -24,12 +24,12 @@ namespace Mobile.Droid.Renderers
         {
         }
         /// <summary>
-        /// Subscribes only when first attached to an element, not when the element is replaced.
+        /// Moves the subscription from the old element to the new one.
         /// </summary>
         protected override void OnElementChanged(VisualElementChangedEventArgs e)
         {
             base.OnElementChanged(e);
-            if (e.OldElement != null || Element == null)
+            if (e.OldElement == null && Element == null)
             {
                 return;
             }
@@ -37,7 +37,10 @@ namespace Mobile.Droid.Renderers
             {
                 e.OldElement.PropertyChanged -= OnElementPropertyChanged;
             }
-            e.NewElement.PropertyChanged += OnElementPropertyChanged;
+            if (e.NewElement != null)
+            {
+                e.NewElement.PropertyChanged += OnElementPropertyChanged;
+            }
         }
 
         /// <summary>

@@ -101,7 +101,8 @@ namespace Mobile.Droid.Renderers {
                 var bm = BitmapFactory.DecodeByteArray(bytes, 0, bytes.Length, new BitmapFactory.Options { InMutable = true });                
                 // Frame is stretched to the photo's exact size with no aspect check, and drawn at
                 // the origin over the whole photo.
-                using (Bitmap resizedOverlay = Bitmap.CreateScaledBitmap(BitmapFactory.DecodeFile(frameForImagePath, new BitmapFactory.Options { InMutable = true }), bm.Width, bm.Height, false))
+                using (Bitmap frame = BitmapFactory.DecodeFile(frameForImagePath, new BitmapFactory.Options { InMutable = true }))
+                using (Bitmap resizedOverlay = Bitmap.CreateScaledBitmap(frame, bm.Width, bm.Height, false))
                 using (var canvas = new Canvas(bm)) {
                     canvas.DrawBitmap(resizedOverlay, 0f, 0f, null);
                 }
@@ -110,6 +111,7 @@ namespace Mobile.Droid.Renderers {
                     await bm.CompressAsync(Bitmap.CompressFormat.Jpeg, 100, stream);
                     bytes = stream.ToArray();
                 }
+                bm.Dispose();
             }
 
             using (FileStream outStream = new FileStream(filePath, FileMode.Create)) {

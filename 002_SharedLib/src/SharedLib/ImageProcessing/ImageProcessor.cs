@@ -21,7 +21,7 @@ namespace SharedLib.ImageProcessing
             using (var mutateImgStream = Image.Load(inStream))
             {
                 // Get DateTimeOriginal exif tag..
-                var exifDateTimeOriginal = mutateImgStream.MetaData.ExifProfile?.GetValue(SixLabors.ImageSharp.MetaData.Profiles.Exif.ExifTag.DateTimeOriginal).Value
+                var exifDateTimeOriginal = mutateImgStream.MetaData.ExifProfile?.GetValue(SixLabors.ImageSharp.MetaData.Profiles.Exif.ExifTag.DateTimeOriginal)?.Value
                     ?? throw new Exception("Image does not contain ExifTag.DateTimeOriginal!");
 
                  var dt = DateTime.ParseExact(exifDateTimeOriginal.ToString(), ImageProcessorConstants.ExifDateTimeFormat, CultureInfo.InvariantCulture);
@@ -51,7 +51,8 @@ namespace SharedLib.ImageProcessing
         public static void ApplyFilters(FileInfo fileInfo, string filtersString)
         {
             // This overload picks the filter window by the local time of the machine running it.
-            var currentMilitaryDateTime = DateTime.Now.Hour * 100 + DateTime.Now.Minute;
+            var now = DateTime.Now;
+            var currentMilitaryDateTime = now.Hour * 100 + now.Minute;
             var targetFilterCollection = GetTargetFilterCollection(filtersString, currentMilitaryDateTime);
             // When no window matches, the file is left untouched and no metadata is stamped.
             if (targetFilterCollection == null)
