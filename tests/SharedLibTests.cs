@@ -11,7 +11,7 @@ using Xunit;
 
 public class SharedLibTests
 {
-    // A 4x2 JPEG with an EXIF profile, taken at the given time when one is given.
+    // A 4x2 JPEG, with an EXIF DateTimeOriginal when a time is given; with none, no EXIF profile is saved.
     static byte[] Photo(string taken)
     {
         using (var image = new Image<Rgba32>(4, 2))
