@@ -29,7 +29,7 @@ namespace SharedLib
             /// <summary>
             /// Container and unprocessed folder joined into one path.
             /// </summary>
-            public const string TTT = "lookatimages/unprocessed";
+            public const string OriginalImagesPath = "lookatimages/unprocessed";
         }
     }
 }
