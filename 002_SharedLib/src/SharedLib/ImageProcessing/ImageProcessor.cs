@@ -78,14 +78,14 @@ namespace SharedLib.ImageProcessing
             var filterCollections = new List<FilterCollection>();
 
             // String by "\n"..
-            var filterStringSplit = filterString.Replace("\r", string.Empty).Replace("\\r", string.Empty).Split(new string[] { "\n", "\\n" }, StringSplitOptions.RemoveEmptyEntries); // "\r" is for local testing. Char are sent according to query string standard (i.e. one url line).!
+            var filterStringSplit = filterString.Replace("\r", string.Empty).Replace("\\r", string.Empty).Split(new string[] { ImageProcessorConstants.FilterCollectionSeparator, ImageProcessorConstants.FilterCollectionSeparatorEscaped }, StringSplitOptions.RemoveEmptyEntries); // "\r" is for local testing. Char are sent according to query string standard (i.e. one url line).!
 
             // Construct filter collections..
             FilterCollection prevFilterCollection = null;
             for (var i = 0; i < filterStringSplit.Length; i++)
             {
                 var filterCollection = new FilterCollection();
-                var filterCollectionSplit = filterStringSplit[i].Split(';');
+                var filterCollectionSplit = filterStringSplit[i].Split(ImageProcessorConstants.FilterSeparator);
                 filterCollection.ApplyTimeStart = int.Parse(filterCollectionSplit[0]);
 
                 // An open previous collection ends where this line starts, even if this line has
