@@ -13,7 +13,7 @@ namespace SharedLib.Helpers
         {
             var baseFilePath = CreateBaseImgPath(imageDto);
 
-            return isFiltered ? $"processed/{baseFilePath}" : $"unprocessed/{baseFilePath}";
+            return isFiltered ? $"{SharedConstants.BlobStorage.FilteredImagesFodler}/{baseFilePath}" : $"{SharedConstants.BlobStorage.OriginalImagesFolder}/{baseFilePath}";
         }
 
         /// <summary>
