@@ -18,17 +18,17 @@ namespace SharedLib.ImageProcessing
         /// </summary>
         public static void ApplyFilters(Stream inStream, Stream outStream, string filtersString, int rotation)
         {
-            using (var mutateImgStream = Image.Load(inStream))
+            using (var img = Image.Load(inStream))
             {
                 // Get DateTimeOriginal exif tag..
-                var exifDateTimeOriginal = mutateImgStream.MetaData.ExifProfile?.GetValue(SixLabors.ImageSharp.MetaData.Profiles.Exif.ExifTag.DateTimeOriginal)?.Value
+                var exifDateTimeOriginal = img.MetaData.ExifProfile?.GetValue(SixLabors.ImageSharp.MetaData.Profiles.Exif.ExifTag.DateTimeOriginal)?.Value
                     ?? throw new Exception("Image does not contain ExifTag.DateTimeOriginal!");
 
                  var dt = DateTime.ParseExact(exifDateTimeOriginal.ToString(), ImageProcessorConstants.ExifDateTimeFormat, CultureInfo.InvariantCulture);
 
                 // Rotation is cast straight to RotateMode, so it must be one of that enum's
                 // values.
-                mutateImgStream.Mutate(x => x
+                img.Mutate(x => x
                      .Rotate((RotateMode)rotation)
                   );
 
@@ -39,11 +39,11 @@ namespace SharedLib.ImageProcessing
                 var targetFilterCollection = GetTargetFilterCollection(filtersString, targetMilitaryDateTime);
                 if(targetFilterCollection != null)
                     foreach (var filter in targetFilterCollection.Filters)
-                        ApplyFilter(mutateImgStream, filter);
+                        ApplyFilter(img, filter);
 
-                UpdateImgMetadata(mutateImgStream);
+                UpdateImgMetadata(img);
 
-                mutateImgStream.Save(outStream, ImageProcessorConstants.JpegEncoder);
+                img.Save(outStream, ImageProcessorConstants.JpegEncoder);
             }
         }
 
