@@ -50,7 +50,7 @@ namespace DE.Ambes.Livevideopreview {
         }
 
         public interface ILivePreviewInterface {
-            void LivePreviewError(string p0);
+            void LivePreviewError(string error);
 
             void PreviewInitialized();
         }

@@ -56,9 +56,9 @@ namespace CrossVideoPlayer.FormsPlugin.Droid
             }
         }
 
-        public void LivePreviewError(string p0)
+        public void LivePreviewError(string error)
         {
-            Log.Error(TAG, $"ERROR=>{p0}");
+            Log.Error(TAG, $"ERROR=>{error}");
 
             // Allows at most five restarts per renderer. Nothing resets the count, so from the
             // sixth error on the error is only logged.
