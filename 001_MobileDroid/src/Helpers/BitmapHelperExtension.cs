@@ -28,8 +28,7 @@ namespace Mobile.Droid.Helpers
         /// </summary>
         public static async Task<Bitmap> GetBitmap(this byte[] bytes)
         {
-            var originalImage = await BitmapFactory.DecodeByteArrayAsync(bytes, 0, bytes.Length);
-            return originalImage;
+            return await BitmapFactory.DecodeByteArrayAsync(bytes, 0, bytes.Length);
         }
 
         /// <summary>
@@ -38,8 +37,7 @@ namespace Mobile.Droid.Helpers
         public static async Task<Bitmap> GetBitmapForDrawing(this byte[] bytes)
         {
             var input = new BitmapFactory.Options() { InSampleSize = 1, InMutable = true};
-            var originalImage = await BitmapFactory.DecodeByteArrayAsync(bytes, 0, bytes.Length, input);
-            return originalImage;
+            return await BitmapFactory.DecodeByteArrayAsync(bytes, 0, bytes.Length, input);
         }
     }
 }

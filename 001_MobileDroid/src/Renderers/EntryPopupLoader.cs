@@ -51,7 +51,7 @@ namespace Mobile.Droid.Renderers
         {
             var context = CrossCurrentActivity.Current.Activity ?? Application.Context;
             DisplayMetrics displayMetrics = context.Resources.DisplayMetrics;
-            return (int)((dp) * displayMetrics.Density);
+            return (int)(dp * displayMetrics.Density);
         }
     }
 }

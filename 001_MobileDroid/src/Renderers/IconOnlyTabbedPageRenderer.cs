@@ -62,12 +62,8 @@ namespace Mobile.Droid.Renderers
 
                 // Each child is added here and again by the recursive call when it is not a group,
                 // so duplicates arise. Distinct removes them.
-                var viewSet = new List<Android.Views.View>
-                {
-                    child
-                };
-                viewSet.AddRange(GetAllChildViews(child));
-                result.AddRange(viewSet);
+                result.Add(child);
+                result.AddRange(GetAllChildViews(child));
             }
             return result.Distinct().ToList();
         }
