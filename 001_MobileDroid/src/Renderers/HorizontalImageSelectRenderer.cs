@@ -29,10 +29,6 @@ namespace Mobile.Droid.Renderers
         protected override void OnElementChanged(VisualElementChangedEventArgs e)
         {
             base.OnElementChanged(e);
-            if (e.OldElement == null && Element == null)
-            {
-                return;
-            }
             if (e.OldElement != null)
             {
                 e.OldElement.PropertyChanged -= OnElementPropertyChanged;
