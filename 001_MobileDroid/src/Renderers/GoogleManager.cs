@@ -78,12 +78,7 @@ namespace Mobile.Droid.Renderers
             }
             else
             {
-                _loginCompleted?.Invoke(new GoogleLoginModel()
-                {
-                    Token = null,
-                    Email = null,
-                    IsSuccess = false
-                });
+                ReportLoginFailed();
             }
         }
 
@@ -99,6 +94,11 @@ namespace Mobile.Droid.Renderers
         /// Reports a connection failure as an unsuccessful login with no token or email.
         /// </summary>
         public void OnConnectionFailed(ConnectionResult result)
+        {
+            ReportLoginFailed();
+        }
+
+        private static void ReportLoginFailed()
         {
             _loginCompleted?.Invoke(new GoogleLoginModel()
             {
